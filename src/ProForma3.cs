@@ -129,7 +129,7 @@ namespace WelsaTra
             // developerLenderRequiredEquityPercent. Each name still has to match a parameter of
             // CalculateProForma3.
             double[] results = WelsaTra.CalculateProForma3(
-                constructionCost: constructionCost,
+                constructionCosts: constructionCost,
                 propertyAcquisition: propertyAcquisition,
                 constructionContingencyPercent: constructionContingencyPercent,
                 planningDesignApprovalFeesPercent: planningDesignApprovalFeesPercent,

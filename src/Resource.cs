@@ -149,6 +149,62 @@ namespace WelsaTra
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap ChatGPT {
+            get {
+                object obj = ResourceManager.GetObject("ChatGPT", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap WelsaTra {
+            get {
+                object obj = ResourceManager.GetObject("WelsaTra", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ProForma1 {
+            get {
+                object obj = ResourceManager.GetObject("ProForma1", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ProForma2 {
+            get {
+                object obj = ResourceManager.GetObject("ProForma2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ProForma3 {
+            get {
+                object obj = ResourceManager.GetObject("ProForma3", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ProForma4 {
+            get {
+                object obj = ResourceManager.GetObject("ProForma4", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Program {
+            get {
+                object obj = ResourceManager.GetObject("Program", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Revenue {
+            get {
+                object obj = ResourceManager.GetObject("Revenue", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Grasshopper;
 using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
 
 namespace WelsaTra.Tests
 {
@@ -17,12 +18,24 @@ namespace WelsaTra.Tests
         public static GH_Component Create(string name)
             => Instances.ComponentServer.EmitObject(Instances.ComponentServer.FindObjectByName(name, false, false).ComponentGuid);
 
-        public static IGH_Param Input(GH_Component component, string nickname) => component.Params.Input.Single(p => p.NickName == nickname);
+        /// <summary>A new component with the given inputs (by nickname) solved once.</summary>
+        public static GH_Component Solve(string name, params (string nickname, object value)[] inputs)
+        {
+            var component = Create(name);
+            foreach (var (nickname, value) in inputs) component.Params.Input.First(p => p.NickName == nickname).SetPersistentData(value);
+            component.ComputeData();
+            return component;
+        }
 
-        public static double Number(GH_Component component, string name)
+        /// <summary>The numbers of one output branch, by output name and branch number.</summary>
+        public static double[] Numbers(GH_Component component, string name, int branch = 0)
         {
             var data = component.Params.Output.Single(p => p.Name == name).VolatileData;
-            return ((Grasshopper.Kernel.Types.GH_Number)data.get_Branch(data.Paths[0])[0]).Value;
+            return data.get_Branch(data.Paths[branch]).Cast<GH_Number>().Select(n => n.Value).ToArray();
         }
+
+        public static double Number(GH_Component component, string name) => Numbers(component, name).Single();
+
+        public static bool NoOutputs(GH_Component component) => component.Params.Output.All(p => p.VolatileData.DataCount == 0);
     }
 }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Grasshopper;
+using Grasshopper.Kernel;
+
+namespace WelsaTraHost
+{
+    /// <summary>
+    /// Does the host's part for one component: loads WelsaTra.gha from this folder, places the
+    /// named component, sets NAME=VALUE inputs, solves once and prints the outputs and messages.
+    /// </summary>
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            var server = Instances.ComponentServer;
+            server.LoadGHA(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WelsaTra.gha"));
+            if (args.Length == 0)
+            {
+                foreach (var group in server.ObjectProxies.GroupBy(c => (c.Category, c.SubCategory)))
+                {
+                    Console.WriteLine($"Tab {group.Key.Category}, panel {group.Key.SubCategory}:");
+                    foreach (var offered in group.OrderBy(c => c.Name)) Console.WriteLine($"  {offered.Name} ({offered.NickName}): {offered.Description}");
+                }
+                return 0;
+            }
+
+            var prototype = server.FindObjectByName(args[0], true, true);
+            if (prototype == null)
+            {
+                Console.Error.WriteLine($"No component named {args[0]}.");
+                return 1;
+            }
+            var component = server.EmitObject(prototype.ComponentGuid);
+            Rhino.RhinoDoc.ActiveDoc = new Rhino.RhinoDoc();
+
+            foreach (var arg in args.Skip(1).Where(a => !a.StartsWith("--")))
+            {
+                int split = arg.IndexOf('=');
+                string name = arg.Substring(0, Math.Max(split, 0));
+                var input = component.Params.Input.FirstOrDefault(p => p.Name == name) ?? component.Params.Input.FirstOrDefault(p => p.NickName == name);
+                if (input == null)
+                {
+                    Console.Error.WriteLine($"{component.Name} has no input named {name}.");
+                    return 1;
+                }
+                string value = arg.Substring(split + 1);
+                input.SetPersistentDataTree(value.Length == 0 ? new List<object>[0] : value.Split('|').Select(branch => branch.Split(';')));
+            }
+
+            component.ComputeData();
+            Print(component);
+            return 0;
+        }
+
+        static void Print(GH_Component component)
+        {
+            Console.WriteLine($"{component.Name} ({component.NickName})");
+            foreach (var output in component.Params.Output)
+            {
+                Console.WriteLine($"  {output.Name} ({output.NickName})");
+                foreach (var path in output.VolatileData.Paths)
+                {
+                    Console.WriteLine($"    {path}: {string.Join("; ", output.VolatileData.get_Branch(path).Cast<object>())}");
+                }
+            }
+            PrintMessages(component);
+        }
+
+        static void PrintMessages(GH_Component component)
+        {
+            foreach (GH_RuntimeMessageLevel level in Enum.GetValues(typeof(GH_RuntimeMessageLevel)))
+            {
+                foreach (var message in component.RuntimeMessages(level)) Console.WriteLine($"{level}: {message.Replace("\r\n", "\n")}");
+            }
+        }
+    }
+}

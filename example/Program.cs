@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Grasshopper;
+using Grasshopper.GUI;
+using Grasshopper.GUI.Canvas;
 using Grasshopper.Kernel;
 
 namespace WelsaTraHost
@@ -13,6 +17,7 @@ namespace WelsaTraHost
     /// </summary>
     static class Program
     {
+        [STAThread]
         static int Main(string[] args)
         {
             var server = Instances.ComponentServer;
@@ -52,7 +57,23 @@ namespace WelsaTraHost
 
             component.ComputeData();
             Print(component);
+            if (args.Contains("--click")) Click(component);
+            PrintMessages(component);
             return 0;
+        }
+
+        /// <summary>
+        /// Lays the component out and sends a left mouse-down at the centre of the strip under its
+        /// body, where the Update and Export buttons are drawn (the bottom 22 px of its bounds).
+        /// </summary>
+        static void Click(GH_Component component)
+        {
+            var attributes = component.Attributes;
+            attributes.ExpireLayout();
+            var bounds = attributes.Bounds;
+            var centre = new PointF(bounds.X + bounds.Width / 2, bounds.Bottom - 11);
+            var response = attributes.RespondToMouseDown(new GH_Canvas(), new GH_CanvasMouseEvent(MouseButtons.Left, centre));
+            Console.WriteLine($"Left click at {centre.X},{centre.Y}: {response}");
         }
 
         static void Print(GH_Component component)
@@ -66,7 +87,6 @@ namespace WelsaTraHost
                     Console.WriteLine($"    {path}: {string.Join("; ", output.VolatileData.get_Branch(path).Cast<object>())}");
                 }
             }
-            PrintMessages(component);
         }
 
         static void PrintMessages(GH_Component component)

@@ -287,46 +287,46 @@ namespace WelsaTra
             {
                 years.Add(i);
             }
-            results.Add(MultipleColumns(years.ToArray(), separator + "Period (in years)", "", "", "\t"));
+            results.Add(MultipleColumns(years.ToArray(), separator + "Period (in years)", "", "", separator));
 
             results.Add("Expenses");
             results.Add(string.Join(separator, new List<string>() { "", "Development Cost", "$" + ProFormaObject.developmentCost.ToString() }));
             results.Add("");
-            results.Add(MultipleColumns(ProFormaObject.mortgageBeginningBalance, separator + "Mortgage Beginning Balance" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.amortizationOfPrincipal, separator + "Amortization of Principal" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.accruedInterestARR, separator + "Accrued Interest" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.mortgageEndBalance, separator + "Mortgage End Balance" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.mortgageBeginningBalance, separator + "Mortgage Beginning Balance" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.amortizationOfPrincipal, separator + "Amortization of Principal" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.accruedInterestARR, separator + "Accrued Interest" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.mortgageEndBalance, separator + "Mortgage End Balance" + separator, "$", "", separator));
 
             results.Add("Revenue");
-            results.Add(MultipleColumns(ProFormaObject.grossRent, separator + "Gross Rent" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.expenses, separator + "Expenses" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.vacancy, separator + "Vacancy" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.NOI, separator + "NOI" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.propertyValue, separator + "Property Value" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.grossRent, separator + "Gross Rent" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.expenses, separator + "Expenses" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.vacancy, separator + "Vacancy" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.NOI, separator + "NOI" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.propertyValue, separator + "Property Value" + separator, "$", "", separator));
             // The padding count is years.Count - 2 (equal to years - 1). It is sized from the same
             // period list so the single sale value lines up with the other per-year rows.
             results.Add(string.Join(separator, new List<string>() { "", "Sell", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.propertyValue[ProFormaObject.propertyValue.Length - 1].ToString() }, "", "", "", separator) }));
             results.Add(string.Join(separator, new List<string>() { "", "Marketing, Realtor & Closing Fees", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.marketingRealtorClosingFees.ToString() }, "", "", "", separator) }));
-            results.Add(MultipleColumns(ProFormaObject.cashFlow, separator + "Cash Flow" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.cashFlow, separator + "Cash Flow" + separator, "$", "", separator));
             // IRR is stored as a fraction and printed as a percentage. For example, 0.085 prints
             // as 8.5%.
             results.Add(string.Join(separator, new List<string>() { "", "IRR", (ProFormaObject.IRR * 100).ToString() + "%" }));
 
             results.Add("Finance");
-            results.Add(MultipleColumns(ProFormaObject.debtService, separator + "Debt Service" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.mortgagePayoff, separator + "Mortgage Payoff" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.beforeTaxCashFlow, separator + "Before - Tax Cash Flow (BTCF)" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.debtService, separator + "Debt Service" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.mortgagePayoff, separator + "Mortgage Payoff" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.beforeTaxCashFlow, separator + "Before - Tax Cash Flow (BTCF)" + separator, "$", "", separator));
             results.Add(string.Join(separator, new List<string>() { "", "Before - Tax IRR", (ProFormaObject.beforeTaxIRR * 100).ToString() + "%" }));
 
             results.Add("Taxes");
-            results.Add(MultipleColumns(ProFormaObject.depreciation, separator + "Depreciation" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.taxableIncome, separator + "Taxable Income" + separator, "$", "", "\t"));
-            results.Add(MultipleColumns(ProFormaObject.incomeTax, separator + "Income Tax" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.depreciation, separator + "Depreciation" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.taxableIncome, separator + "Taxable Income" + separator, "$", "", separator));
+            results.Add(MultipleColumns(ProFormaObject.incomeTax, separator + "Income Tax" + separator, "$", "", separator));
             // The single-value tax rows use the same padding as Sell, so they line up with the
             // final period column.
             results.Add(string.Join(separator, new List<string>() { "", "Capital Gains Tax", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.capitalGainsTax[0].ToString() }, "", "", "", separator) }));
             results.Add(string.Join(separator, new List<string>() { "", "Depreciation Recapture", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.depreciationRecapture[0].ToString() }, "", "", "", separator) }));
-            results.Add(MultipleColumns(ProFormaObject.afterTaxCashFlow, separator + "After - Tax Cash Flow(ATCF)" + separator, "$", "", "\t"));
+            results.Add(MultipleColumns(ProFormaObject.afterTaxCashFlow, separator + "After - Tax Cash Flow(ATCF)" + separator, "$", "", separator));
             results.Add(string.Join(separator, new List<string>() { "", "After - Tax IRR", (ProFormaObject.afterTaxIRR * 100).ToString() + "%" }));
             return results;
         }

@@ -65,8 +65,8 @@ namespace WelsaTra
                     var fileExt = saveFileDialog.Filter.Split('|')[saveFileDialog.FilterIndex * 2 - 1].Replace("*.", ".");
 
                     // The check ignores case, so "Report.XLSX" keeps its name, while "Report" or
-                    // "Report.txt" gets the filter's extension.
-                    if (!filePath.EndsWith(fileExt, System.StringComparison.OrdinalIgnoreCase))
+                    // "Report.txt" gets the filter's extension. All Files (".*") keeps the name.
+                    if (fileExt != ".*" && !filePath.EndsWith(fileExt, System.StringComparison.OrdinalIgnoreCase))
                     {
                         filePath = Path.ChangeExtension(filePath, fileExt);
                     }
@@ -465,8 +465,8 @@ namespace WelsaTra
             string prefix = "", string suffix = "",
             string joiner = "\t")
         {
-            // Generate the initial string with '\t' characters
-            string initialString = new string('\t', length);
+            // Generate the initial string with length joiners
+            string initialString = string.Concat(Enumerable.Repeat(joiner, length));
 
             // Format the rest of the string
             List<string> formattedList = new List<string>() { title };

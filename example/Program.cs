@@ -40,8 +40,17 @@ namespace WelsaTraHost
             }
             var component = server.EmitObject(prototype.ComponentGuid);
             Rhino.RhinoDoc.ActiveDoc = new Rhino.RhinoDoc();
+            var ids = new List<Guid>();
+            var inputs = new List<string>();
+            bool click = false;
+            for (int i = 1; i < args.Length; i++)
+            {
+                if (args[i] == "--model") ids = Model.Load(args[++i]);
+                else if (args[i] == "--click") click = true;
+                else inputs.Add(args[i]);
+            }
 
-            foreach (var arg in args.Skip(1).Where(a => !a.StartsWith("--")))
+            foreach (var arg in inputs)
             {
                 int split = arg.IndexOf('=');
                 string name = arg.Substring(0, Math.Max(split, 0));
@@ -52,14 +61,22 @@ namespace WelsaTraHost
                     return 1;
                 }
                 string value = arg.Substring(split + 1);
-                input.SetPersistentDataTree(value.Length == 0 ? new List<object>[0] : value.Split('|').Select(branch => branch.Split(';')));
+                input.SetPersistentDataTree(value.Length == 0 ? new List<object>[0] : value.Split('|').Select(branch => branch.Split(';').Select(item => Parse(item, ids))));
             }
 
             component.ComputeData();
             Print(component);
-            if (args.Contains("--click")) Click(component);
+            if (click) Click(component);
             PrintMessages(component);
             return 0;
+        }
+
+        /// <summary>#N is object N of the model, a GUID text is that id, "" is empty text.</summary>
+        static object Parse(string item, List<Guid> ids)
+        {
+            if (item.StartsWith("#") && int.TryParse(item.Substring(1), out int index)) return ids[index];
+            if (Guid.TryParse(item, out Guid id)) return id;
+            return item == "\"\"" ? "" : item;
         }
 
         /// <summary>

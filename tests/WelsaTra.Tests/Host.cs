@@ -18,11 +18,20 @@ namespace WelsaTra.Tests
         public static GH_Component Create(string name)
             => Instances.ComponentServer.EmitObject(Instances.ComponentServer.FindObjectByName(name, false, false).ComponentGuid);
 
-        /// <summary>A new component with the given inputs (by nickname) solved once.</summary>
+        /// <summary>
+        /// A new component with the given inputs (by nickname) solved once; an object[][] value
+        /// gives one branch per array, an object[] one list.
+        /// </summary>
         public static GH_Component Solve(string name, params (string nickname, object value)[] inputs)
         {
             var component = Create(name);
-            foreach (var (nickname, value) in inputs) component.Params.Input.First(p => p.NickName == nickname).SetPersistentData(value);
+            foreach (var (nickname, value) in inputs)
+            {
+                var input = component.Params.Input.First(p => p.NickName == nickname);
+                if (value is object[][] tree) input.SetPersistentDataTree(tree);
+                else if (value is object[] list) input.SetPersistentData(list);
+                else input.SetPersistentData(value);
+            }
             component.ComputeData();
             return component;
         }

@@ -26,7 +26,7 @@ namespace WelsaTra.Components
 
         private const string contentType = "application/json";
 
-        private const string chatEndPoint = "https://api.openai.com/v1/chat/completions";
+        private readonly string chatEndPoint = (Environment.GetEnvironmentVariable("OPENAI_BASE_URL") ?? "https://api.openai.com/v1") + "/chat/completions";
 
         public OpenAiApiClient4(OpenAiApiSettings settings)
         {

@@ -43,10 +43,12 @@ namespace WelsaTraHost
             var ids = new List<Guid>();
             var inputs = new List<string>();
             bool click = false;
+            string menuItem = null;
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--model") ids = Model.Load(args[++i]);
                 else if (args[i] == "--click") click = true;
+                else if (args[i] == "--menu") menuItem = args[++i];
                 else inputs.Add(args[i]);
             }
 
@@ -67,6 +69,7 @@ namespace WelsaTraHost
             component.ComputeData();
             Print(component);
             if (click) Click(component);
+            if (menuItem != null) ClickMenuItem(component, menuItem);
             PrintMessages(component);
             return 0;
         }
@@ -91,6 +94,33 @@ namespace WelsaTraHost
             var centre = new PointF(bounds.X + bounds.Width / 2, bounds.Bottom - 11);
             var response = attributes.RespondToMouseDown(new GH_Canvas(), new GH_CanvasMouseEvent(MouseButtons.Left, centre));
             Console.WriteLine($"Left click at {centre.X},{centre.Y}: {response}");
+        }
+
+        /// <summary>
+        /// Builds the right-click menu, lists it and clicks the item; an exception from its
+        /// handler is shown as Grasshopper shows it, and the program goes on.
+        /// </summary>
+        static void ClickMenuItem(GH_Component component, string text)
+        {
+            var menu = new ToolStripDropDown();
+            component.AppendMenuItems(menu);
+            var items = menu.Items.Cast<ToolStripItem>().ToList();
+            Console.WriteLine("Menu: " + string.Join(" | ", items.Select(item => item.Text)));
+            var chosen = items.FirstOrDefault(item => item.Text == text);
+            if (chosen == null)
+            {
+                Console.WriteLine($"No menu item {text}.");
+                return;
+            }
+            try
+            {
+                chosen.PerformClick();
+                Console.WriteLine($"Clicked {text}.");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"{text} failed: {e.GetType().Name}: {e.Message}");
+            }
         }
 
         static void Print(GH_Component component)

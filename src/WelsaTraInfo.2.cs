@@ -102,6 +102,7 @@ namespace WelsaTra
                 {
                         GH_DocumentObject.Menu_AppendItem(menu, "Sample Files", SampleFiles);
                         GH_DocumentObject.Menu_AppendItem(menu, "Get License Default", GetLicenseDefault);
+                        GH_DocumentObject.Menu_AppendItem(menu, "Get License Gmail", GetLicenseGmail);
                         GH_DocumentObject.Menu_AppendItem(menu, "Open License Location", OpenLicenseLocation);
                 }
 

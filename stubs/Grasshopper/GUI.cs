@@ -84,11 +84,6 @@ namespace Grasshopper.Kernel.Attributes
             Bounds = new RectangleF(Pivot.X, Pivot.Y, 120, 20 * rows);
         }
 
-        public void RenderToCanvas(GH_Canvas canvas, Graphics graphics)
-        {
-            foreach (GH_CanvasChannel channel in Enum.GetValues(typeof(GH_CanvasChannel))) Render(canvas, graphics, channel);
-        }
-
         protected virtual void Render(GH_Canvas canvas, Graphics graphics, GH_CanvasChannel channel)
         {
             if (channel != GH_CanvasChannel.Objects) return;

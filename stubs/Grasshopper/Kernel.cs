@@ -198,7 +198,6 @@ namespace Grasshopper.Kernel
 
         public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text) => messages.Add(new KeyValuePair<GH_RuntimeMessageLevel, string>(level, text));
         public IList<string> RuntimeMessages(GH_RuntimeMessageLevel level) => messages.Where(m => m.Key == level).Select(m => m.Value).ToList();
-        public GH_RuntimeMessageLevel RuntimeMessageLevel => messages.Count == 0 ? GH_RuntimeMessageLevel.Blank : messages.Max(m => m.Key);
 
         /// <summary>
         /// One solution: each input collects its data, the outputs and messages are cleared and
@@ -480,6 +479,12 @@ namespace Grasshopper.Kernel.Types
 
         public object ScriptVariable() => Value;
 
+        protected bool Set(T value)
+        {
+            Value = value;
+            return true;
+        }
+
         /// <summary>The plain value of a goo, or the object itself.</summary>
         protected static object Unwrap(object source) => source is IGH_Goo goo ? goo.ScriptVariable() : source;
 
@@ -497,8 +502,6 @@ namespace Grasshopper.Kernel.Types
             if (source is string text) return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var parsed) && Set(parsed);
             return source is IConvertible && !(source is bool) && Set(Convert.ToDouble(source, CultureInfo.InvariantCulture));
         }
-
-        bool Set(double value) { Value = value; return true; }
     }
 
     public class GH_Integer : GH_Goo<int>
@@ -512,8 +515,6 @@ namespace Grasshopper.Kernel.Types
             if (source is string text) return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var parsed) && Set(parsed);
             return (source is int || source is double) && Set(Convert.ToInt32(source, CultureInfo.InvariantCulture));
         }
-
-        bool Set(int value) { Value = value; return true; }
     }
 
     public class GH_String : GH_Goo<string>
@@ -537,9 +538,7 @@ namespace Grasshopper.Kernel.Types
         public override bool CastFrom(object source)
         {
             var id = Guid.Empty;
-            if (!GH_Convert.ToGUID_Primary(Unwrap(source), ref id)) return false;
-            Value = id;
-            return true;
+            return GH_Convert.ToGUID_Primary(Unwrap(source), ref id) && Set(id);
         }
     }
 }

@@ -49,14 +49,12 @@ namespace Rhino.DocObjects
 
     public class RhinoObject
     {
-        internal RhinoObject(Guid id, GeometryBase geometry, ObjectAttributes attributes)
+        internal RhinoObject(GeometryBase geometry, ObjectAttributes attributes)
         {
-            Id = id;
             Geometry = geometry;
             Attributes = attributes;
         }
 
-        public Guid Id { get; }
         public GeometryBase Geometry { get; }
         public ObjectAttributes Attributes { get; }
     }
@@ -71,7 +69,7 @@ namespace Rhino.DocObjects.Tables
         public Guid Add(GeometryBase geometry, ObjectAttributes attributes)
         {
             var id = Guid.NewGuid();
-            objects.Add(id, new RhinoObject(id, geometry, attributes));
+            objects.Add(id, new RhinoObject(geometry, attributes));
             return id;
         }
 
@@ -107,7 +105,6 @@ namespace Rhino.Geometry
         public double DistanceTo(Point3d other) => (this - other).Length;
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Point3d operator +(Point3d a, Vector3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public override string ToString() => $"{X},{Y},{Z}";
     }
 
     public struct Vector3d

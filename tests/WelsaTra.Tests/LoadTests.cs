@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using Grasshopper;
 using Xunit;
@@ -18,6 +19,7 @@ namespace WelsaTra.Tests
             Assert.Equal(new[] { "Assembly", "ChatGPT", "Construction Estimate", "Pro Forma 1", "Pro Forma 2", "Pro Forma 3", "Pro Forma 4", "Program" },
                 offered.Select(c => c.Name).OrderBy(n => n));
             Assert.All(offered, c => Assert.Equal(("WelsaTra", "Real Estate"), (c.Category, c.SubCategory)));
+            Assert.All(offered, c => Assert.Equal(new Size(24, 24), c.Icon_24x24.Size));
         }
     }
 }

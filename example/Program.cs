@@ -92,8 +92,15 @@ namespace WelsaTraHost
             attributes.ExpireLayout();
             var bounds = attributes.Bounds;
             var centre = new PointF(bounds.X + bounds.Width / 2, bounds.Bottom - 11);
-            var response = attributes.RespondToMouseDown(new GH_Canvas(), new GH_CanvasMouseEvent(MouseButtons.Left, centre));
-            Console.WriteLine($"Left click at {centre.X},{centre.Y}: {response}");
+            try
+            {
+                var response = attributes.RespondToMouseDown(new GH_Canvas(), new GH_CanvasMouseEvent(MouseButtons.Left, centre));
+                Console.WriteLine($"Left click at {centre.X},{centre.Y}: {response}");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"Left click at {centre.X},{centre.Y} failed: {e.GetType().Name}: {e.Message}");
+            }
         }
 
         /// <summary>

@@ -277,41 +277,27 @@ namespace Grasshopper.Kernel
         void SetPersistentDataTree(IEnumerable<IEnumerable<object>> branches);
     }
 
-    public abstract class GH_Param<T> : IGH_Param where T : class, IGH_Goo
+    /// <summary>
+    /// A parameter of one goo type. With no wire into it, an input solves with its persistent data
+    /// (the registered default, or what the host set).
+    /// </summary>
+    public class GH_PersistentParam<T> : IGH_Param where T : class, IGH_Goo
     {
         public string Name { get; set; }
         public string NickName { get; set; }
         public string Description { get; set; }
         public GH_ParamAccess Access { get; set; }
         public bool Optional { get; set; }
-        public GH_Structure<T> VolatileData { get; protected set; } = new GH_Structure<T>();
+        public GH_Structure<T> PersistentData { get; } = new GH_Structure<T>();
+        public GH_Structure<T> VolatileData { get; private set; } = new GH_Structure<T>();
         IGH_Structure IGH_Param.VolatileData => VolatileData;
 
-        public virtual void CollectData() => ClearData();
+        public void CollectData() => VolatileData = PersistentData.Duplicate();
         public void ClearData() => VolatileData = new GH_Structure<T>();
         public void AddVolatileData(GH_Path path, int index, object data) => VolatileData.Insert(Cast(data), path, index);
-        public virtual void SetPersistentData(params object[] values) => throw new InvalidOperationException(Name + " holds no persistent data.");
-        public virtual void SetPersistentDataTree(IEnumerable<IEnumerable<object>> branches) => throw new InvalidOperationException(Name + " holds no persistent data.");
+        public void SetPersistentData(params object[] values) => SetPersistentDataTree(new[] { values });
 
-        /// <summary>The value as this parameter's goo type, or null when it does not convert.</summary>
-        internal static T Cast(object data)
-        {
-            if (data == null || data is T) return data as T;
-            if (typeof(T) == typeof(IGH_Goo)) return (T)GH_Convert.ToGoo(data);
-            var goo = (T)Activator.CreateInstance(typeof(T));
-            return goo.CastFrom(data) ? goo : null;
-        }
-    }
-
-    public class GH_PersistentParam<T> : GH_Param<T> where T : class, IGH_Goo
-    {
-        public GH_Structure<T> PersistentData { get; } = new GH_Structure<T>();
-
-        /// <summary>With no wire into it, an input uses its persistent data.</summary>
-        public override void CollectData() => VolatileData = PersistentData.Duplicate();
-        public override void SetPersistentData(params object[] values) => SetPersistentDataTree(new[] { values });
-
-        public override void SetPersistentDataTree(IEnumerable<IEnumerable<object>> branches)
+        public void SetPersistentDataTree(IEnumerable<IEnumerable<object>> branches)
         {
             PersistentData.ClearData();
             int index = 0;
@@ -324,6 +310,15 @@ namespace Grasshopper.Kernel
                     PersistentData.Append(goo, path);
                 }
             }
+        }
+
+        /// <summary>The value as this parameter's goo type, or null when it does not convert.</summary>
+        static T Cast(object data)
+        {
+            if (data == null || data is T) return data as T;
+            if (typeof(T) == typeof(IGH_Goo)) return (T)GH_Convert.ToGoo(data);
+            var goo = (T)Activator.CreateInstance(typeof(T));
+            return goo.CastFrom(data) ? goo : null;
         }
     }
 

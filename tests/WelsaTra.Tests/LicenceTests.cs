@@ -14,7 +14,10 @@ namespace WelsaTra.Tests
         [Fact]
         public void EveryComponentMenuEndsWithTheLicenceItems()
         {
-            foreach (var offered in Instances.ComponentServer.ObjectProxies)
+            Assert.True(File.Exists(Host.GhaPath)); // Host loads WelsaTra.gha before its components are read
+            var components = Instances.ComponentServer.ObjectProxies;
+            Assert.Equal(8, components.Count);
+            foreach (var offered in components)
             {
                 var menu = new ToolStripDropDown();
                 Host.Create(offered.Name).AppendMenuItems(menu);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
@@ -152,12 +153,15 @@ namespace WelsaTra {
                 "Insulation, Walls and Roof, batt and blown"
             };
 
-            materialInput.PersistentData.ClearData();
+            // The sample materials stand in only when no materials are given.
+            if (materialInput.VolatileData.DataCount == 0) {
+                materialInput.PersistentData.ClearData();
 
-            var path = new Grasshopper.Kernel.Data.GH_Path(0);
-            for (int i = 0; i < dummyData.Count; i++) {
-                materialInput.PersistentData.Append(new GH_String(dummyData[i]));
-                materialInput.AddVolatileData(path, i, new GH_String(dummyData[i]));
+                var path = new Grasshopper.Kernel.Data.GH_Path(0);
+                for (int i = 0; i < dummyData.Count; i++) {
+                    materialInput.PersistentData.Append(new GH_String(dummyData[i]));
+                    materialInput.AddVolatileData(path, i, new GH_String(dummyData[i]));
+                }
             }
 
 
@@ -188,8 +192,10 @@ namespace WelsaTra {
             var materialAreaCosts = new Dictionary<string, double>();
 
             // Read the file and load the data
-            if (!File.Exists(_tsv))
+            if (!File.Exists(_tsv)) {
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "TSV file not found: " + _tsv);
                 return;
+            }
 
             string[] lines = File.ReadAllLines(_tsv);
 
@@ -201,7 +207,7 @@ namespace WelsaTra {
                 try {
                     var costString = fields[1].Replace("$", "");
                     costString = costString.Replace(",", "");
-                    double cost = double.Parse(costString);
+                    double cost = double.Parse(costString, CultureInfo.InvariantCulture);
                     bool isUnitCost = false;
                     if (fields[2] == "X")
                     {
@@ -212,7 +218,7 @@ namespace WelsaTra {
                     if (!materialUnitCosts.ContainsKey(materialName) && isUnitCost)
                         materialUnitCosts.Add(materialName, cost);
                 } catch {
-
+                    AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Cost not read on line " + (i + 1) + ": " + lines[i]);
                 }
 
             }
@@ -229,8 +235,8 @@ namespace WelsaTra {
                     unitCosts += materialUnitCosts[material];
 
             }
-            DA.SetData(0, layerName + "," + areaCosts.ToString());
-            DA.SetData(1, layerName + "," + unitCosts.ToString());
+            DA.SetData(0, layerName + "," + areaCosts.ToString(CultureInfo.InvariantCulture));
+            DA.SetData(1, layerName + "," + unitCosts.ToString(CultureInfo.InvariantCulture));
         }
         public bool LayerExists(string layerName) {
             // Get the active Rhino document

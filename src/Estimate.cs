@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Grasshopper;
@@ -95,8 +96,8 @@ namespace WelsaTra{
             for (int i = 0; i < guids.PathCount; i++)
             {
                 var path = guids.get_Path(i);
-                // Cast throws if any item in a branch is not a GH_Guid.
-                var branch = guids.get_Branch(i).Cast<GH_Guid>().ToList();
+                // Each item is converted to a GUID below, so text ids are read too.
+                var branch = guids.get_Branch(i).Cast<IGH_Goo>().ToList();
                 double sum = 0;
                 for (int j = 0; j < branch.Count; j++)
                 {
@@ -192,12 +193,12 @@ namespace WelsaTra{
 
                 double val;
                 // If the Parse fails..Remove all but numbers
-                if (!double.TryParse(values[1], out val))
+                if (!double.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                 {
                     //Preparse incase costs include $ 
                     string successfulParse = RemoveNonNumeric(values[1]);
                     //Do another try 
-                    if (!double.TryParse(successfulParse, out val))
+                    if (!double.TryParse(successfulParse, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                     {
                         // An entry whose cost cannot be read even after stripping is left out, so
                         // that layer is reported as missing its cost information.

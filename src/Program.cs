@@ -64,8 +64,8 @@ namespace WelsaTra
 			for (int p = 0; p < ids.PathCount; p++)
 			{
 				GH_Path path = ids.Paths[p];
-				// Cast throws if any item in the branch is not a GH_Guid.
-				var branchValues = ids.Branches[p].Cast<GH_Guid>().ToList();
+				// Each item is converted to a GUID below, so text ids are read too.
+				var branchValues = ids.Branches[p].Cast<IGH_Goo>().ToList();
 
 				for (int b = 0; b < branchValues.Count; b++)
 				{
@@ -73,6 +73,12 @@ namespace WelsaTra
 					GH_Convert.ToGUID_Primary(branchValues[b], ref guid);
 
 					var rhobj = RhinoDoc.ActiveDoc.Objects.Find(guid);
+					// A missing object is reported and skipped, as in the estimate.
+					if (rhobj == null)
+					{
+						AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Guid(s) not found.");
+						continue;
+					}
 					int layerIndex = rhobj.Attributes.LayerIndex;
 					string layerName = RhinoDoc.ActiveDoc.Layers.FindIndex(layerIndex).Name;
 

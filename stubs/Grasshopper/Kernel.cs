@@ -415,7 +415,7 @@ namespace Grasshopper.Kernel
 
         public static bool ToGUID_Primary(object data, ref Guid destination)
         {
-            if (data is GH_Guid goo) data = goo.Value;
+            if (data is IGH_Goo goo) data = goo.ScriptVariable();
             if (data is Guid id) { destination = id; return true; }
             return data is string text && Guid.TryParse(text, out destination);
         }

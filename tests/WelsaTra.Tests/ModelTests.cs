@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Grasshopper.Kernel;
@@ -65,14 +66,25 @@ namespace WelsaTra.Tests
         [Fact]
         public void AssemblySumsMaterialCostsFromTheTsv()
         {
-            Add("Roof", new Surface(new[] { P(0, 0, 0), P(1, 0, 0), P(1, 1, 0) }));
+            var roof = Add("Roof", new Surface(new[] { P(0, 0, 0), P(1, 0, 0), P(1, 1, 0) }));
             string tsv = Path.GetTempFileName();
             File.WriteAllLines(tsv, new[] { "Material\tCost\tUnit", "Galvanized Metal Roof labor\t$4.50\t", "Galvanized Metal Roof materials\t$6.25\t",
                 "Insulation, Walls and Roof, batt and blown\t$1.75\t", "Skylight\t$1,200.00\tX" });
-            // The component fills the first three materials with its own three roof materials.
-            var c = Host.Solve("Assembly", ("N", "Roof"), ("M", new object[] { "a", "b", "c", "Skylight" }), ("F", tsv));
-            Assert.Equal(new[] { "Roof,12.5" }, Texts(c, "Area Costs"));
+            var c = Host.Solve("Assembly", ("N", "Roof"), ("M", new object[] { "Galvanized Metal Roof labor", "Skylight" }), ("F", tsv));
+            Assert.Equal(new[] { "Roof,4.5" }, Texts(c, "Area Costs"));
             Assert.Equal(new[] { "Roof,1200" }, Texts(c, "Unit Costs"));
+
+            // With a comma decimal, the TSV's costs and the Layer,cost lines still read with a point.
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var german = Host.Solve("Assembly", ("N", "Roof"), ("M", "Galvanized Metal Roof labor"), ("F", tsv));
+                Assert.Equal(new[] { "Roof,4.5" }, Texts(german, "Area Costs"));
+                var estimate = Host.Solve("Construction Estimate", ("ID", roof), ("AC", Texts(german, "Area Costs")));
+                Assert.Equal(2.25, Host.Number(estimate, "Cost Estimate"), 9);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -88,6 +100,10 @@ namespace WelsaTra.Tests
             var overBudget = Host.Solve("Construction Estimate", ("ID", floor), ("AC", "Floor,10000"));
             Assert.StartsWith("License file not found\r\nMaximum square footage exceeded", Assert.Single(overBudget.RuntimeMessages(GH_RuntimeMessageLevel.Error)));
             Assert.True(Host.NoOutputs(overBudget));
+
+            var missing = Host.Solve("Program", ("ID", new object[] { floor, Guid.NewGuid() }));
+            Assert.Equal("Guid(s) not found.", Assert.Single(missing.RuntimeMessages(GH_RuntimeMessageLevel.Error)));
+            Assert.Equal(new[] { "Floor" }, Texts(missing, "Program Name"));
 
             var program = Host.Solve("Program", ("ID", huge));
             Assert.StartsWith("License file not found\r\nMaximum square footage exceeded", Assert.Single(program.RuntimeMessages(GH_RuntimeMessageLevel.Warning)));

@@ -306,9 +306,8 @@ namespace WelsaTra
             proFormaTxt.Add(string.Join(separator, new List<string> { "", "Total Sale Price", "$" + ProFormaObject.totalSalePrice.ToString() }));
             proFormaTxt.Add("");
             proFormaTxt.Add(string.Join(separator, new List<string> { "", "Cash On Cash", "$" + ProFormaObject.cashOnCash.ToString() }));
-            // Equity ROI is written with a "$" prefix here, while the heading grid above lists it
-            // with "%".
-            proFormaTxt.Add(string.Join(separator, new List<string> { "", "Equity ROI", "$" + ProFormaObject.equityROI.ToString() }));
+            // Equity ROI is a fraction printed as a percentage, as the heading grid above lists it.
+            proFormaTxt.Add(string.Join(separator, new List<string> { "", "Equity ROI", (ProFormaObject.equityROI * 100).ToString() + "%" }));
             proFormaTxt.Add("");
 
             //Monthly Financing spreadsheet - arrays along each month

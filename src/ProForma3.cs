@@ -292,15 +292,15 @@ namespace WelsaTra
             output.Add(string.Join(separator, new List<string> { "", "Total Financed Project Cost", "$" + ProFormaObject.totalFinancedProjectCost.ToString() }));
             output.Add(string.Join(separator, new List<string> { "", "Total Sale Price", "$" + ProFormaObject.totalSalePrice.ToString() }));
             output.Add(string.Join(separator, new List<string> { "", "Cash On Cash", "$" + ProFormaObject.cashOnCash.ToString() }));
-            output.Add(string.Join(separator, new List<string> { "", "Equity ROI", "$" + ProFormaObject.equityROI.ToString() }));
+            output.Add(string.Join(separator, new List<string> { "", "Equity ROI", (ProFormaObject.equityROI * 100).ToString() + "%" }));
             output.Add("");
             output.Add("Taxes");
-            // The Taxes section reads taxLiability, netCashOnCash and afterTaxROI as stored from
-            // results 17, 19 and 20.
+            // The Taxes section reads taxLiability, tax, netCashOnCash and afterTaxROI as stored from
+            // results 17 to 20, and names the tax by the Current Tax Liability rate.
             output.Add(string.Join(separator, new List<string> { "", "Tax Liability", "$" + ProFormaObject.taxLiability.ToString() }));
-            output.Add(string.Join(separator, new List<string> { "", "Tax @ 35%", "$" + (ProFormaObject.taxLiability * 0.35).ToString() }));
+            output.Add(string.Join(separator, new List<string> { "", "Tax @ " + (ProFormaObject.currentTaxLiability * 100).ToString() + "%", "$" + ProFormaObject.tax.ToString() }));
             output.Add(string.Join(separator, new List<string> { "", "Net Cash On Cash", "$" + ProFormaObject.netCashOnCash.ToString() }));
-            output.Add(string.Join(separator, new List<string> { "", "After Tax ROI", "$" + ProFormaObject.afterTaxROI.ToString() }));
+            output.Add(string.Join(separator, new List<string> { "", "After Tax ROI", (ProFormaObject.afterTaxROI * 100).ToString() + "%" }));
 
             return output;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
@@ -40,8 +41,8 @@ namespace WelsaTra
             // The year count sets how many periods every output table has and how many columns the
             // report prints.
             pManager.AddIntegerParameter("Years", "YR", "Years to hold loan.", GH_ParamAccess.item, 10);
-            // The tax rate is accepted as text and parsed only where capital gains tax is
-            // computed, so bad text passes registration and fails later.
+            // The tax rate is accepted as text and parsed where the taxes are computed; text that
+            // is not a number counts as 0.187.
             pManager.AddTextParameter("Tax", "TX", "The tax amount calculated based on a specified tax rate. It represents the portion of income or profit that is payable as tax.", GH_ParamAccess.item, "0.187");
         }
 
@@ -243,7 +244,10 @@ namespace WelsaTra
             proFormaObject.taxableIncome = BranchAsArray(proFormaTransposedTree4, 1);
             proFormaObject.incomeTax = BranchAsArray(proFormaTransposedTree4, 2);
 
-            double capitalGainsTax = proFormaObject.beforeTaxCashFlow[proFormaObject.beforeTaxCashFlow.Length - 1] * Convert.ToDouble(taxRate);
+            // The rate text is read as the income tax reads it: with a point for the decimal, and
+            // 0.187 when it is not a number.
+            double capitalGainsRate = double.TryParse(taxRate, NumberStyles.Float, CultureInfo.InvariantCulture, out double rate) ? rate : 0.187;
+            double capitalGainsTax = proFormaObject.beforeTaxCashFlow[proFormaObject.beforeTaxCashFlow.Length - 1] * capitalGainsRate;
             proFormaObject.capitalGainsTax = new double[] { capitalGainsTax };
 
             // Depreciation recapture is a flat 25% of total depreciation over all years. For

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -47,7 +48,7 @@ namespace WelsaTra
         /// </summary>
         public static string PromptSaveFilepath()
         {
-            var saveFileDialog = new SaveFileDialog
+            using var saveFileDialog = new SaveFileDialog
             {
                 Filter = "TSV Files (*.tsv)|*.tsv|CSV Files (*.csv)|*.csv|Excel Files (*.xlsx)|*.xlsx|All Files (*.*)|*.*",
                 FilterIndex = 3,
@@ -547,8 +548,9 @@ namespace WelsaTra
                     cell = row.AppendChild(new Cell { CellReference = cellReference });
                 }
 
-                // Parsing uses the current culture, so whether values such as "1,234.50" count as
-                // numbers depends on that culture.
+                // Parsing uses the current culture, as the rows were written in it, so whether values
+                // such as "1,234.50" count as numbers depends on that culture. The cell stores the
+                // number with a point, as the file format requires.
                 if (double.TryParse(cleanValue, out double number))
                 {
                     cell.DataType = CellValues.Number;
@@ -562,13 +564,13 @@ namespace WelsaTra
                         // The stored value is a fraction, so "12.5%" is stored as 0.125, which
                         // displays as 12.50%. The continue keeps the line below from overwriting
                         // it with 12.5.
-                        cell.CellValue = new CellValue((number / 100.0).ToString());
+                        cell.CellValue = new CellValue((number / 100.0).ToString(CultureInfo.InvariantCulture));
                         continue;
                     }
 
                     // A value containing "$" stores the number without the symbol and lets the
                     // currency format display it. For example, "$1500" stores 1500.
-                    cell.CellValue = new CellValue(number.ToString());
+                    cell.CellValue = new CellValue(number.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {

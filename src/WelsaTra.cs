@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.VisualBasic;
 
@@ -1062,11 +1063,11 @@ namespace WelsaTra
             outputList[outputList.Count - 1][15] = afterTaxIncome;
 
             // The plain IRR series starts with the development cost as a negative outlay. The
-            // before-tax and after-tax series start with developerEquity exactly as passed in, so
-            // its sign decides the direction of those flows.
+            // before-tax and after-tax series start with developerEquity as an outlay too, whether
+            // it was entered as a positive amount or as a negative outflow.
             arrayForIRR[0] = -_YaccumulatedInterest;
-            beforeTaxCashflow[0] = developerEquity;
-            afterTaxCashflow[0] = developerEquity;
+            beforeTaxCashflow[0] = -Math.Abs(developerEquity);
+            afterTaxCashflow[0] = -Math.Abs(developerEquity);
 
             // This is the starting estimate for IRR's iterative search.
             double irrInitialGuess = 0.1;
@@ -1249,9 +1250,9 @@ namespace WelsaTra
         private static double CalcIncomeTax(double salePrice, double originalPurchasePrice, double accumulatedDepreciation, string taxRate)
         {
 
-            // The text is parsed with the current culture's number format. If it cannot be parsed
-            // (empty, or using a different decimal separator), a rate of 0.187 is used.
-            if (!double.TryParse(taxRate, out var doubleTaxRate))
+            // The text is parsed with a point for the decimal, whatever the culture. If it cannot be
+            // parsed (empty, or not a number), a rate of 0.187 is used.
+            if (!double.TryParse(taxRate, NumberStyles.Float, CultureInfo.InvariantCulture, out var doubleTaxRate))
             {
                 doubleTaxRate = 0.187;
             }

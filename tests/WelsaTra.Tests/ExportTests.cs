@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
@@ -33,6 +34,17 @@ namespace WelsaTra.Tests
                 var formats = document.WorkbookPart.WorkbookStylesPart.Stylesheet.NumberingFormats.Elements<NumberingFormat>();
                 Assert.Equal(new[] { "\"$\"#,##0.00;[Red]\"$\"(#,##0.00)", "0.00%" }, formats.Select(f => f.FormatCode.Value));
             }
+            // With a comma decimal the cells still hold numbers with a point: 17.5% is 0.175.
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                string german = TempFile(".xlsx");
+                proForma.ExportProFormaExcel(german);
+                using (var document = SpreadsheetDocument.Open(german, false))
+                    Assert.Equal("0.175", CellAt(document.WorkbookPart.WorksheetParts.Single().Worksheet.GetFirstChild<SheetData>(), "E13").CellValue.Text);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
             var rows = File.ReadAllLines(csv);
             Assert.Equal(",Construction Contengency,$36000,,5%", rows[11]);
             Assert.Equal(",Project Cost,$1033920", rows[16]);

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using Grasshopper.Kernel;
 using Xunit;
 
@@ -44,6 +46,9 @@ namespace WelsaTra.Tests
             Assert.Equal(653280 * 0.2, Host.Number(c, "Mezzanine Debt"), 6);
             Assert.Equal(653280 * 0.2 * 0.12 + Host.Number(c, "Developer Profit"), Host.Number(c, "Mezzanine Profit"), 6);
             Assert.Equal(Host.Number(c, "Tax Liability") * 0.35, Host.Number(c, "Tax"), 6);
+            // The report names the tax by the rate given and prints the tax worked out with it.
+            var lower = (ProFormaBase)Host.Solve("Pro Forma 3", ("TL", 0.25));
+            Assert.Contains(",Tax @ 25%,$" + Host.Number(lower, "Tax"), lower.FormatProFormaData(","));
         }
 
         [Fact]
@@ -56,6 +61,30 @@ namespace WelsaTra.Tests
             Assert.Equal(new[] { 36000.0, 7200 }, Host.Numbers(c, "Finance", 0), new Tolerance(1e-6));
             Assert.Equal((800000 - 160000) / 27.5, Host.Numbers(c, "Taxes", 0)[0], 6);
             Assert.Equal(10, c.Params.Output[4].VolatileData.Paths.Count);
+        }
+
+        [Fact]
+        public void Stage4ReadsTheTaxRateWithAPointAndEquityAsAnOutlay()
+        {
+            var plain = (ProFormaBase)Host.Solve("Pro Forma 4");
+            var culture = CultureInfo.CurrentCulture;
+            ProFormaBase german;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                german = (ProFormaBase)Host.Solve("Pro Forma 4");
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            var notANumber = (ProFormaBase)Host.Solve("Pro Forma 4", ("TX", "n/a"));
+            // Equity entered as a positive amount is an outlay, as the default's negative one is.
+            var positiveEquity = (ProFormaBase)Host.Solve("Pro Forma 4", ("DE", 65328.0));
+            Assert.NotEqual(-1, Host.Number(plain, "Before Tax IRR"));
+            foreach (var other in new[] { german, notANumber, positiveEquity })
+            {
+                Assert.Equal(plain.ProFormaObject.beforeTaxCashFlow.Last() * 0.187, other.ProFormaObject.capitalGainsTax[0], 6);
+                Assert.Equal(Host.Number(plain, "Before Tax IRR"), Host.Number(other, "Before Tax IRR"), 9);
+                Assert.Equal(Host.Number(plain, "After Tax IRR"), Host.Number(other, "After Tax IRR"), 9);
+            }
         }
 
         [Fact]

@@ -49,8 +49,10 @@ namespace WelsaTra.Components
             {
                 foreach (var filePath in filePaths) {
                     var fileBase64 = EncodeFileToBase64(filePath);
-                    // Files that cannot be read are skipped silently, so the request still goes
-                    // out with fewer attachments.
+                    // A file that cannot be read ends the call with an error text rather than a
+                    // request without it; an empty file adds nothing.
+                    if (fileBase64 == null)
+                        return ErrorIndicator + "File could not be read: " + filePath;
                     if (!string.IsNullOrEmpty(fileBase64)) {
                         var fileName = Path.GetFileName(filePath);
                         messages.Add(new {

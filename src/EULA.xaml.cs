@@ -1,11 +1,4 @@
-using Rhino.UI;
 using System.Windows;
-using System.Drawing;
-using System.Net.NetworkInformation;
-using System.Windows.Media;
-using System.Windows.Controls;
-using Color = System.Windows.Media.Color;
-using Image = System.Windows.Controls.Image;
 
 namespace WelsaTra
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -9,7 +7,6 @@ using System.IO;
 using Grasshopper;
 using System.Diagnostics;
 using Grasshopper.Kernel;
-using Rhino.DocObjects;
 
 namespace WelsaTra
 {

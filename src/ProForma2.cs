@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Grasshopper.Kernel;
-using Rhino.Geometry;
 
 namespace WelsaTra
 {

@@ -2,19 +2,12 @@ using System;
 using System.Linq;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
-using System.Drawing;
 using Grasshopper;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
-using System.Security.Cryptography.X509Certificates;
 using Rhino.DocObjects;
-using Rhino.Geometry.Intersect;
 using Rhino;
-using Brep = Rhino.Geometry.Brep;
-using Extrusion = Rhino.Geometry.Extrusion;
-using Mesh = Rhino.Geometry.Mesh;
 using System.Windows.Forms;
-using Surface = Rhino.Geometry.Surface;
 
 
 namespace WelsaTra

@@ -1,20 +1,9 @@
-using Grasshopper;
 using Grasshopper.Kernel;
-using Rhino.Geometry;
-using Resource = WelsaTra.Resource;
-using GH_IO.Serialization;
-using System.Windows.Forms;
-using Rhino.UI;
-using Rhino.DocObjects;
-using WinForms = System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Net.NetworkInformation;
-using System.Runtime.InteropServices;
-using DocumentFormat.OpenXml.Drawing.Charts;
-using DocumentFormat.OpenXml.Office2010.ExcelAc;
 
 namespace WelsaTra
 {

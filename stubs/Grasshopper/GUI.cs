@@ -97,9 +97,3 @@ namespace Grasshopper.Kernel.Attributes
         public virtual GH_ObjectResponse RespondToMouseDown(GH_Canvas sender, GH_CanvasMouseEvent e) => GH_ObjectResponse.Ignore;
     }
 }
-
-namespace GH_IO.Serialization
-{
-    /// <summary>Only the namespace is imported by the plug-in; nothing here is called.</summary>
-    public interface GH_IWriter { }
-}

@@ -29,12 +29,6 @@ namespace Rhino
     }
 }
 
-namespace Rhino.UI
-{
-    /// <summary>Only the namespace is imported by the plug-in; nothing here is called.</summary>
-    public static class Dialogs { }
-}
-
 namespace Rhino.DocObjects
 {
     public class Layer
@@ -354,10 +348,4 @@ namespace Rhino.Geometry
             return new AreaMassProperties(area, area == 0 ? new Point3d() : new Point3d(x / area, y / area, z / area));
         }
     }
-}
-
-namespace Rhino.Geometry.Intersect
-{
-    /// <summary>Only the namespace is imported by the plug-in; nothing here is called.</summary>
-    public static class Intersection { }
 }

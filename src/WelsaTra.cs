@@ -27,16 +27,16 @@ namespace WelsaTra
             for (int i = 0; i < data.Count(); i++)
             {
                 Grasshopper.Kernel.Data.GH_Path currentPath = new Grasshopper.Kernel.Data.GH_Path(i);
-                double[] arrayForXYLocation = data.ElementAt(i);
+                double[] values = data.ElementAt(i);
                 List<Grasshopper.Kernel.Types.GH_Number> ghNumbers = new List<Grasshopper.Kernel.Types.GH_Number>();
 
                 for (int j = start; j <= end; j++)
                 {
-                    if (arrayForXYLocation.Length <= j) { break; }
+                    if (values.Length <= j) { break; }
                     Grasshopper.Kernel.Types.GH_Number gHNumber_Primary = new Grasshopper.Kernel.Types.GH_Number();
                     // Values that GH_Convert refuses are skipped, so a branch can be shorter than
                     // its slice and its indexes can shift.
-                    if (!Grasshopper.Kernel.GH_Convert.ToGHNumber_Primary(arrayForXYLocation[j], ref gHNumber_Primary)) { continue; }
+                    if (!Grasshopper.Kernel.GH_Convert.ToGHNumber_Primary(values[j], ref gHNumber_Primary)) { continue; }
                     ghNumbers.Add(gHNumber_Primary);
                 }
 
@@ -399,17 +399,17 @@ namespace WelsaTra
             // Net proceeds per unit are the unit sale price minus that unit's equal share of
             // closing costs and marketing/realtor fees. For example, 500,000 - (100,000 / 10 +
             // 250,000 / 10) = 465,000.
-            double perUnitCosts = unitSalePrice - ((closingCosts / units) + (marketingRealtorFees / units));
+            double netProceedsPerUnit = unitSalePrice - ((closingCosts / units) + (marketingRealtorFees / units));
 
             // Units and the sale period are truncated to whole numbers here. For example, 10.7
-            // units schedules sales of only 10 units, while perUnitCosts above still divides the
+            // units schedules sales of only 10 units, while netProceedsPerUnit above still divides the
             // fees by the unrounded count.
             int numUnits = (int)units;
             int numMonths = (int)salePeriod;
 
-            int[] harvestingPerUnitPerMonth = new int[numMonths];
+            int[] unitSalesPerMonth = new int[numMonths];
 
-            double initialUnitsPerMonth = ((double)numUnits / (double)numMonths);
+            double initialUnitsPerMonth = ((double)numUnits / numMonths);
             int i = 0;
             double accumulatedSum = 0;
             int accumulatedRoundedSales = 0;
@@ -423,7 +423,7 @@ namespace WelsaTra
                 // unit count, up to floating-point error in the running sum.
                 int roundedSalesUnits = (int)Math.Round(accumulatedSum - accumulatedRoundedSales);
                 accumulatedRoundedSales += roundedSalesUnits;
-                harvestingPerUnitPerMonth[i++] = roundedSalesUnits;
+                unitSalesPerMonth[i++] = roundedSalesUnits;
             }
 
             int X = 0;
@@ -435,7 +435,7 @@ namespace WelsaTra
                 // 12 are zero and months 13 to 18 read slots 0 to 5.
                 if (X <= loanPeriod - salePeriod) { output[X] = 0; X++; continue; }
                 i = (int)(X - loanPeriod + salePeriod) - 1;
-                output[X] = harvestingPerUnitPerMonth[i] * perUnitCosts;
+                output[X] = unitSalesPerMonth[i] * netProceedsPerUnit;
                 X++;
             }
 
@@ -489,15 +489,15 @@ namespace WelsaTra
             double startup = planningDesignApprovalFees * planningFirstPercentOfLoanPeriod;
             double restToAdd = planningDesignApprovalFees - startup;
             output.Add(startup);
-            double _1yearDividedByLoanPeriod = loanPeriod - salePeriod;
+            double constructionMonths = loanPeriod - salePeriod;
             int X = 1;
             while (X <= loanPeriod)
             {
                 // After the construction months (loanPeriod - salePeriod), no planning fees are
                 // paid. For example, with a loan period of 18, a sale period of 6 and 1,000,000 in
                 // fees, 691,400 is paid at month 0 and 25,716.67 in each of months 1 to 12.
-                if (X > _1yearDividedByLoanPeriod) { output.Add(0); X++; continue; }
-                output.Add(restToAdd / _1yearDividedByLoanPeriod);
+                if (X > constructionMonths) { output.Add(0); X++; continue; }
+                output.Add(restToAdd / constructionMonths);
                 X++;
             }
             return output.ToArray();
@@ -512,7 +512,7 @@ namespace WelsaTra
                 // Month 0 and the sale months carry none. For example, 1,200,000 over 12
                 // construction months is 100,000 a month.
                 if (i == 0 || i > (loanPeriod - salePeriod)) { output.Add(0); i++; continue; }
-                output.Add(constructionCosts / ((loanPeriod - salePeriod) * 1));
+                output.Add(constructionCosts / (loanPeriod - salePeriod));
                 i++;
             }
             return output.ToArray();
@@ -975,14 +975,14 @@ namespace WelsaTra
             // This holds the starting development cost and is never updated in the loop. Every
             // year's interest is worked out on the same original 30-year loan, and the IRR uses it
             // as the initial outlay.
-            double _YaccumulatedInterest = developmentCost;//ORIGINAL
-            double _YaccumulatedTotalInterestPaidSoFar = 0;
+            double originalDevelopmentCost = developmentCost;
+            double totalInterestPaidSoFar = 0;
             // Gross rent is stepped down once here because CalcGrossRent steps it up before every
             // year. This makes the first year's rent equal the input. For example, an input of
             // 100,000 with a 0.03 step-up stores 97,087.38, which comes back as 100,000 in year
             // one.
             grossRent /= (1 + rentStepUp);
-            double totalInterestForTheYear = 0;
+            double yearlyDepreciation = 0;
 
             // Index 0 holds the initial flow and is filled after the loop. Indexes 1 to years hold
             // the yearly flows.
@@ -997,12 +997,9 @@ namespace WelsaTra
                 // summed leaves only this year's interest.
                 monthNumber += 12;
 
-                double originalDevelopmentCost = _YaccumulatedInterest;
-                double totalInterestPaidSoFar = _YaccumulatedTotalInterestPaidSoFar;
-                double result = landAppraisal;
-                double[] arrayFromOriginalProForma = CalculateProForma4(originalDevelopmentCost, developmentCost, totalInterestPaidSoFar, propertyValue, closingCostsInput,
-                    result, interestRate, debtService, propertyAppreciation, rentStepUp, vacancyRate, grossRent, expensesPercent, accumulatedSalePrice, monthNumber, totalInterestForTheYear);
-                outputList.Add(arrayFromOriginalProForma);
+                double[] yearRow = CalculateProForma4(originalDevelopmentCost, developmentCost, totalInterestPaidSoFar, propertyValue, closingCostsInput,
+                    landAppraisal, interestRate, debtService, propertyAppreciation, rentStepUp, vacancyRate, grossRent, expensesPercent, accumulatedSalePrice, monthNumber, yearlyDepreciation);
+                outputList.Add(yearRow);
 
                 // After the row for year index 4 is built, expenses rise by 0.10 for year index 5
                 // onward. The earlier rows keep the input rate.
@@ -1011,53 +1008,53 @@ namespace WelsaTra
                     expensesPercent += 0.10;
                 }
 
-                _YaccumulatedTotalInterestPaidSoFar += arrayFromOriginalProForma[2];
-                developmentCost = arrayFromOriginalProForma[3];
-                grossRent = arrayFromOriginalProForma[4];
-                propertyValue = arrayFromOriginalProForma[8];
+                totalInterestPaidSoFar += yearRow[2];
+                developmentCost = yearRow[3];
+                grossRent = yearRow[4];
+                propertyValue = yearRow[8];
                 // The sale price is set before the final year. Only the last call then sees a
                 // non-zero sell price and adds the sale value to that year's cash flow.
                 if (year == years - 2)
                 {
                     accumulatedSalePrice = propertyValue;
                 }
-                arrayForIRR[year + 1] = arrayFromOriginalProForma[9];
-                beforeTaxCashflow[year + 1] = arrayFromOriginalProForma[11];
+                arrayForIRR[year + 1] = yearRow[9];
+                beforeTaxCashflow[year + 1] = yearRow[11];
                 // Row index 12 is the year's depreciation. Once it is non-zero it is passed back
                 // and replaces the calculated depreciation. Every year after the first then reuses
                 // the first year's figure.
-                totalInterestForTheYear = arrayFromOriginalProForma[12];
-                afterTaxCashflow[year + 1] = arrayFromOriginalProForma[15];
+                yearlyDepreciation = yearRow[12];
+                afterTaxCashflow[year + 1] = yearRow[15];
             }
 
             // The last row's index 9 holds the final year's cash flow, which includes the sale
             // value.
-            double lastSalePrice = outputList[outputList.Count - 1][9];
+            double lastCashFlow = outputList[outputList.Count - 1][9];
             // The ending mortgage balance is carried over from the last row's index 3.
-            double lastDevelopmentCost = developmentCost;
+            double lastMortgageEndBalance = developmentCost;
             // The last row's index 10 holds the annual debt service (monthly payment times 12).
-            double lastClosingCost = outputList[outputList.Count - 1][10];
+            double lastDebtService = outputList[outputList.Count - 1][10];
 
             // For example, a cash flow of 2,500,000 with a remaining balance of 1,600,000 and debt
             // service of 120,000 gives 780,000.
-            double saleWithoutClosingCost = lastSalePrice - lastDevelopmentCost - lastClosingCost;
+            double finalBeforeTaxCashFlow = lastCashFlow - lastMortgageEndBalance - lastDebtService;
 
             // The final before-tax figure replaces that year's operating figure, both in the IRR
             // series and in the returned row.
-            beforeTaxCashflow[beforeTaxCashflow.Length - 1] = saleWithoutClosingCost;
+            beforeTaxCashflow[beforeTaxCashflow.Length - 1] = finalBeforeTaxCashFlow;
 
-            outputList[outputList.Count - 1][11] = saleWithoutClosingCost;
+            outputList[outputList.Count - 1][11] = finalBeforeTaxCashFlow;
 
             // This is the first year's depreciation times the holding years. Only 25% of it is
             // taken as the capital gain tax.
-            double accumulatedDepreciation = totalInterestForTheYear * years;
+            double accumulatedDepreciation = yearlyDepreciation * years;
             double capitalGainTax = accumulatedDepreciation * 0.25;
             // Income tax uses the final property value against the starting development cost,
             // reduced by the capital gain tax figure.
-            double incomeTax = CalcIncomeTax(outputList[outputList.Count - 1][8], _YaccumulatedInterest, capitalGainTax, taxRate);
+            double incomeTax = CalcIncomeTax(outputList[outputList.Count - 1][8], originalDevelopmentCost, capitalGainTax, taxRate);
 
             //after tax income
-            double afterTaxIncome = (saleWithoutClosingCost - capitalGainTax) - incomeTax;
+            double afterTaxIncome = (finalBeforeTaxCashFlow - capitalGainTax) - incomeTax;
             afterTaxCashflow[afterTaxCashflow.Length - 1] = afterTaxIncome;
 
             outputList[outputList.Count - 1][15] = afterTaxIncome;
@@ -1065,7 +1062,7 @@ namespace WelsaTra
             // The plain IRR series starts with the development cost as a negative outlay. The
             // before-tax and after-tax series start with developerEquity as an outlay too, whether
             // it was entered as a positive amount or as a negative outflow.
-            arrayForIRR[0] = -_YaccumulatedInterest;
+            arrayForIRR[0] = -originalDevelopmentCost;
             beforeTaxCashflow[0] = -Math.Abs(developerEquity);
             afterTaxCashflow[0] = -Math.Abs(developerEquity);
 
@@ -1113,27 +1110,27 @@ namespace WelsaTra
         /// 12 (depreciation) and 15 (after-tax) are read back by position by the caller. Reordering
         /// them would break the yearly loop.
         /// </summary>
-        private static double[] CalculateProForma4(double developmentCostOriginal, double developmentCost, double totalInterestPaidSoFar, double propertyValue, double closingFees, double landAppraisal, double interestRate, double debtService, double propertyAppreciation, double rentStepUp, double vacancyRate, double grossRent, double expensesPercent, double sellPrice, int monthNumber, double _yearlyAppreciation)
+        private static double[] CalculateProForma4(double developmentCostOriginal, double developmentCost, double totalInterestPaidSoFar, double propertyValue, double closingFees, double landAppraisal, double interestRate, double debtService, double propertyAppreciation, double rentStepUp, double vacancyRate, double grossRent, double expensesPercent, double sellPrice, int monthNumber, double yearlyDepreciation)
         {
             double[] outputList = new double[16];
 
-            double tempDebetService = CalcDebtService(debtService);
+            double tempDebtService = CalcDebtService(debtService);
             double tempMortgageBeginningBalance = CalcMortgageBeginningBalance(developmentCost);
             double tempAccruedInterest = CalcAccruedInterest(developmentCostOriginal, interestRate, totalInterestPaidSoFar, monthNumber);
-            double tempAmoritzationOfPrincipal = CalcAmoritzationOfPrincipal(tempDebetService, tempAccruedInterest);
-            double tempMortgageEndBalance = CalcMortgageEndBalance(tempMortgageBeginningBalance, tempAmoritzationOfPrincipal);
+            double tempAmortizationOfPrincipal = CalcAmortizationOfPrincipal(tempDebtService, tempAccruedInterest);
+            double tempMortgageEndBalance = CalcMortgageEndBalance(tempMortgageBeginningBalance, tempAmortizationOfPrincipal);
             double tempGrossRent = CalcGrossRent(grossRent, rentStepUp);
             double tempExpenses = CalcExpenses(tempGrossRent, expensesPercent);
             double tempVacancy = CalcVacancy(tempGrossRent, vacancyRate);
             double tempNOI = CalcNOI(tempGrossRent, tempExpenses, tempVacancy);
             double tempPropertyValue = CalcPropertyValue(propertyValue, propertyAppreciation);
             double tempCashFlow = CalcCashFlow(tempNOI, sellPrice, tempPropertyValue, closingFees);
-            double tempBeforeTaxCashFlow = CalcBeforeTaxCashFlow(tempNOI, tempDebetService);
+            double tempBeforeTaxCashFlow = CalcBeforeTaxCashFlow(tempNOI, tempDebtService);
             double tempDepreciation = CalcDepreciation(propertyValue, landAppraisal);
             // When the caller passes a non-zero yearly figure it overrides the calculated
             // depreciation. Only the first year, where 0 is passed, uses the property value and
             // land appraisal.
-            if (_yearlyAppreciation != 0) { tempDepreciation = _yearlyAppreciation; }
+            if (yearlyDepreciation != 0) { tempDepreciation = yearlyDepreciation; }
             double tempTaxableIncome = CalcTaxableIncome(tempBeforeTaxCashFlow, tempDepreciation);
             // Income tax per year is always 0 in the rows. Tax is applied only to the final year
             // by the caller.
@@ -1141,7 +1138,7 @@ namespace WelsaTra
             double tempAfterTaxCashFlow = CalcAfterTaxCashFlow(tempDepreciation, tempTaxableIncome);
 
             outputList[0] = tempMortgageBeginningBalance;
-            outputList[1] = tempAmoritzationOfPrincipal;
+            outputList[1] = tempAmortizationOfPrincipal;
             outputList[2] = tempAccruedInterest;
             outputList[3] = tempMortgageEndBalance;
             outputList[4] = tempGrossRent;
@@ -1150,7 +1147,7 @@ namespace WelsaTra
             outputList[7] = tempNOI;
             outputList[8] = tempPropertyValue;
             outputList[9] = tempCashFlow;
-            outputList[10] = tempDebetService;
+            outputList[10] = tempDebtService;
             outputList[11] = tempBeforeTaxCashFlow;
             outputList[12] = tempDepreciation;
             outputList[13] = tempTaxableIncome;
@@ -1163,7 +1160,7 @@ namespace WelsaTra
         {
             return developmentCost;
         }
-        private static double CalcAmoritzationOfPrincipal(double debtService, double accruedInterest)
+        private static double CalcAmortizationOfPrincipal(double debtService, double accruedInterest)
         {
             return debtService - accruedInterest;
         }
@@ -1189,10 +1186,10 @@ namespace WelsaTra
             // months.
             return accruedInterest - totalInterestPaidSoFar;
         }
-        private static double CalcMortgageEndBalance(double mortgageBeginningBalance, double amortizationOfPrincipale)
+        private static double CalcMortgageEndBalance(double mortgageBeginningBalance, double amortizationOfPrincipal)
         {
 
-            return mortgageBeginningBalance - amortizationOfPrincipale;
+            return mortgageBeginningBalance - amortizationOfPrincipal;
         }
         private static double CalcGrossRent(double grossRent, double rentStepUp)
         {

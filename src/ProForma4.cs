@@ -69,7 +69,7 @@ namespace WelsaTra
             double developmentCost = new double();
             double developerEquity = new double();
             double propertyValueInput = new double();
-            double propertyValuePercent = 1.235;
+            double closingCostsInput = 1.235;
             double landAppraisal = new double();
             double interestRate = new double();
             double debtServiceInput = new double();
@@ -91,7 +91,7 @@ namespace WelsaTra
             // Index 3 is the "Closing Costs" input, so whatever is wired there overwrites the
             // 1.235 initializer. The same value is later stored as marketingRealtorClosingFees and
             // shown on the report's "Marketing, Realtor & Closing Fees" row.
-            if (!DA.GetData(3, ref propertyValuePercent)) return;
+            if (!DA.GetData(3, ref closingCostsInput)) return;
             if (!DA.GetData(4, ref landAppraisal)) return;
             if (!DA.GetData(5, ref interestRate)) return;
             if (!DA.GetData(6, ref debtServiceInput)) return;
@@ -114,19 +114,12 @@ namespace WelsaTra
                 return;
             }
 
-            // The inputs are copied into separate locals before the call; the original variables
-            // are the ones stored on the result object below.
-            int inputYears = years;
-
-            double inputDevCost = developmentCost; double inputDevEquity = developerEquity;
-            double inputPropVal = propertyValueInput; double inputLandAppraisal = landAppraisal;
-
             List<double[]> proFormaStage4 = WelsaTra.CalculateProForma4(
-                inputDevCost,
-                inputDevEquity,
-                inputPropVal,
-                propertyValuePercent,
-                inputLandAppraisal,
+                developmentCost,
+                developerEquity,
+                propertyValueInput,
+                closingCostsInput,
+                landAppraisal,
                 interestRate,
                 debtServiceInput,
                 propertyAppreciation,
@@ -134,7 +127,7 @@ namespace WelsaTra
                 vacancyRate,
                 grossRentInput,
                 expensesPercent,
-                inputYears,
+                years,
                 taxRate,
                 out double irr,
                 out double beforeTaxIRR,
@@ -144,32 +137,32 @@ namespace WelsaTra
             // rows), 4-9 (6 rows), 10-11 (2 rows) and 12-15 (4 rows). The BranchAsArray indices
             // below assume exactly these counts, so changing a range means updating those indices
             // too.
-            GH_Structure<GH_Number> mortgageBeginningBalanceToAmortizationOfPrincipal = WelsaTra.FormatToGHStructure(proFormaStage4, 0, 3);
+            GH_Structure<GH_Number> mortgageBeginningToEndBalance = WelsaTra.FormatToGHStructure(proFormaStage4, 0, 3);
             GH_Structure<GH_Number> grossRentToCashFlow = WelsaTra.FormatToGHStructure(proFormaStage4, 4, 9);
-            GH_Structure<GH_Number> debtServiceToBeforeTaxIRR = WelsaTra.FormatToGHStructure(proFormaStage4, 10, 11);
-            GH_Structure<GH_Number> depreciationToAfterTaxIRR = WelsaTra.FormatToGHStructure(proFormaStage4, 12, 15);
+            GH_Structure<GH_Number> debtServiceToBeforeTaxCashFlow = WelsaTra.FormatToGHStructure(proFormaStage4, 10, 11);
+            GH_Structure<GH_Number> depreciationToAfterTaxCashFlow = WelsaTra.FormatToGHStructure(proFormaStage4, 12, 15);
 
             DA.SetData(0, irr);
             DA.SetData(1, beforeTaxIRR);
             DA.SetData(2, afterTaxIRR);
-            DA.SetDataTree(3, mortgageBeginningBalanceToAmortizationOfPrincipal);
+            DA.SetDataTree(3, mortgageBeginningToEndBalance);
             DA.SetDataTree(4, grossRentToCashFlow);
-            DA.SetDataTree(5, debtServiceToBeforeTaxIRR);
-            DA.SetDataTree(6, depreciationToAfterTaxIRR);
+            DA.SetDataTree(5, debtServiceToBeforeTaxCashFlow);
+            DA.SetDataTree(6, depreciationToAfterTaxCashFlow);
 
 
             // Transposing turns each branch into one series running across the years. That is the
             // shape BranchAsArray and the final-value lookups below expect.
-            GH_Structure<GH_Number> proFormaTransposedTree1 = TransposeDataTree(mortgageBeginningBalanceToAmortizationOfPrincipal);
-            GH_Structure<GH_Number> proFormaTransposedTree2 = TransposeDataTree(grossRentToCashFlow);
-            GH_Structure<GH_Number> proFormaTransposedTree3 = TransposeDataTree(debtServiceToBeforeTaxIRR);
-            GH_Structure<GH_Number> proFormaTransposedTree4 = TransposeDataTree(depreciationToAfterTaxIRR);
+            GH_Structure<GH_Number> mortgageSeries = TransposeDataTree(mortgageBeginningToEndBalance);
+            GH_Structure<GH_Number> revenueSeries = TransposeDataTree(grossRentToCashFlow);
+            GH_Structure<GH_Number> financeSeries = TransposeDataTree(debtServiceToBeforeTaxCashFlow);
+            GH_Structure<GH_Number> taxSeries = TransposeDataTree(depreciationToAfterTaxCashFlow);
 
             // This reads the last element of each transposed series, which is the final year.
             // Branch 4 holds property value and branch 5 holds cash flow. If a branch is empty,
             // Count - 1 is -1 and indexing throws.
-            double finalPropertyValue = (proFormaTransposedTree2.Branches[4][proFormaTransposedTree2.Branches[4].Count - 1] as GH_Number).Value;
-            double finalCashFlow = (proFormaTransposedTree2.Branches[5][proFormaTransposedTree2.Branches[5].Count - 1] as GH_Number).Value;
+            double finalPropertyValue = (revenueSeries.Branches[4][revenueSeries.Branches[4].Count - 1] as GH_Number).Value;
+            double finalCashFlow = (revenueSeries.Branches[5][revenueSeries.Branches[5].Count - 1] as GH_Number).Value;
 
             // This second limit check also covers the computed final property value and final cash
             // flow, which are only known after the calculation. The outputs were already set
@@ -195,7 +188,7 @@ namespace WelsaTra
 
             proFormaObject.developmentCost = developmentCost;
             proFormaObject.propertyValueInput = propertyValueInput;
-            proFormaObject.propertyValuePercent = propertyValuePercent;
+            proFormaObject.propertyValuePercent = closingCostsInput;
             proFormaObject.landAppraisal = landAppraisal;
             proFormaObject.interestRate = interestRate;
             proFormaObject.debtServiceInput = debtServiceInput;
@@ -208,40 +201,40 @@ namespace WelsaTra
 
             // Table 1 branches are, in order, mortgage beginning balance, amortization of
             // principal, accrued interest and mortgage end balance.
-            proFormaObject.mortgageBeginningBalance = BranchAsArray(proFormaTransposedTree1, 0);
-            proFormaObject.amortizationOfPrincipal = BranchAsArray(proFormaTransposedTree1, 1);
-            proFormaObject.accruedInterestARR = BranchAsArray(proFormaTransposedTree1, 2);
-            proFormaObject.mortgageEndBalance = BranchAsArray(proFormaTransposedTree1, 3);
+            proFormaObject.mortgageBeginningBalance = BranchAsArray(mortgageSeries, 0);
+            proFormaObject.amortizationOfPrincipal = BranchAsArray(mortgageSeries, 1);
+            proFormaObject.accruedInterestARR = BranchAsArray(mortgageSeries, 2);
+            proFormaObject.mortgageEndBalance = BranchAsArray(mortgageSeries, 3);
 
             // Table 2 branches 0-5 are gross rent, expenses, vacancy, NOI, property value and cash
             // flow. Cash flow is read separately below.
-            proFormaObject.grossRent = BranchAsArray(proFormaTransposedTree2, 0);
-            proFormaObject.expenses = BranchAsArray(proFormaTransposedTree2, 1);
-            proFormaObject.vacancy = BranchAsArray(proFormaTransposedTree2, 2);
-            proFormaObject.NOI = BranchAsArray(proFormaTransposedTree2, 3);
-            proFormaObject.propertyValue = BranchAsArray(proFormaTransposedTree2, 4);
+            proFormaObject.grossRent = BranchAsArray(revenueSeries, 0);
+            proFormaObject.expenses = BranchAsArray(revenueSeries, 1);
+            proFormaObject.vacancy = BranchAsArray(revenueSeries, 2);
+            proFormaObject.NOI = BranchAsArray(revenueSeries, 3);
+            proFormaObject.propertyValue = BranchAsArray(revenueSeries, 4);
 
             // Sell is stored as zero here. The report's Sell row prints the last property value
             // instead of this field.
             proFormaObject.sell = 0;
             // This is the Closing Costs input stored unchanged, not an amount computed as a
             // percentage of property value.
-            proFormaObject.marketingRealtorClosingFees = propertyValuePercent;
-            proFormaObject.cashFlow = BranchAsArray(proFormaTransposedTree2, 5);
+            proFormaObject.marketingRealtorClosingFees = closingCostsInput;
+            proFormaObject.cashFlow = BranchAsArray(revenueSeries, 5);
             proFormaObject.IRR = irr;
 
             // Table 3 has only debt service and before-tax cash flow. Mortgage payoff is not taken
             // from it.
-            proFormaObject.debtService = BranchAsArray(proFormaTransposedTree3, 0);
+            proFormaObject.debtService = BranchAsArray(financeSeries, 0);
             proFormaObject.mortgagePayoff = null;
-            proFormaObject.beforeTaxCashFlow = BranchAsArray(proFormaTransposedTree3, 1);
+            proFormaObject.beforeTaxCashFlow = BranchAsArray(financeSeries, 1);
             proFormaObject.beforeTaxIRR = beforeTaxIRR;
 
             // Table 4 branches 0-3 are depreciation, taxable income, income tax and after-tax cash
             // flow. After-tax cash flow is read after the two summary taxes.
-            proFormaObject.depreciation = BranchAsArray(proFormaTransposedTree4, 0);
-            proFormaObject.taxableIncome = BranchAsArray(proFormaTransposedTree4, 1);
-            proFormaObject.incomeTax = BranchAsArray(proFormaTransposedTree4, 2);
+            proFormaObject.depreciation = BranchAsArray(taxSeries, 0);
+            proFormaObject.taxableIncome = BranchAsArray(taxSeries, 1);
+            proFormaObject.incomeTax = BranchAsArray(taxSeries, 2);
 
             // The rate text is read as the income tax reads it: with a point for the decimal, and
             // 0.187 when it is not a number.
@@ -255,7 +248,7 @@ namespace WelsaTra
             double depreciationRecapture = proFormaObject.depreciation.Sum() * .25;
             proFormaObject.depreciationRecapture = new double[] { depreciationRecapture };
 
-            proFormaObject.afterTaxCashFlow = BranchAsArray(proFormaTransposedTree4, 3);
+            proFormaObject.afterTaxCashFlow = BranchAsArray(taxSeries, 3);
             proFormaObject.afterTaxIRR = afterTaxIRR;
 
             // ProFormaObject is replaced only after both limit checks pass. An early return
@@ -283,14 +276,14 @@ namespace WelsaTra
             List<string> results = new List<string>();
             results.Add("Pro Forma Stage 4");
             results.Add("");
-            List<int> years = new List<int>();
+            List<int> periods = new List<int>();
             // Periods run from 0 through years inclusive, giving years + 1 columns. For example,
             // 10 years gives 11 columns, period 0 through period 10.
             for (int i = 0; i <= ProFormaObject.years; i++)
             {
-                years.Add(i);
+                periods.Add(i);
             }
-            results.Add(MultipleColumns(years.ToArray(), separator + "Period (in years)", "", "", separator));
+            results.Add(MultipleColumns(periods.ToArray(), separator + "Period (in years)", "", "", separator));
 
             results.Add("Expenses");
             results.Add(string.Join(separator, new List<string>() { "", "Development Cost", "$" + ProFormaObject.developmentCost.ToString() }));
@@ -306,10 +299,10 @@ namespace WelsaTra
             results.Add(MultipleColumns(ProFormaObject.vacancy, separator + "Vacancy" + separator, "$", "", separator));
             results.Add(MultipleColumns(ProFormaObject.NOI, separator + "NOI" + separator, "$", "", separator));
             results.Add(MultipleColumns(ProFormaObject.propertyValue, separator + "Property Value" + separator, "$", "", separator));
-            // The padding count is years.Count - 2 (equal to years - 1). It is sized from the same
+            // The padding count is periods.Count - 2 (equal to years - 1). It is sized from the same
             // period list so the single sale value lines up with the other per-year rows.
-            results.Add(string.Join(separator, new List<string>() { "", "Sell", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.propertyValue[ProFormaObject.propertyValue.Length - 1].ToString() }, "", "", "", separator) }));
-            results.Add(string.Join(separator, new List<string>() { "", "Marketing, Realtor & Closing Fees", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.marketingRealtorClosingFees.ToString() }, "", "", "", separator) }));
+            results.Add(string.Join(separator, new List<string>() { "", "Sell", AddSeparatorAndFormatString(periods.Count - 2, new[] { "$" + ProFormaObject.propertyValue[ProFormaObject.propertyValue.Length - 1].ToString() }, "", "", "", separator) }));
+            results.Add(string.Join(separator, new List<string>() { "", "Marketing, Realtor & Closing Fees", AddSeparatorAndFormatString(periods.Count - 2, new[] { "$" + ProFormaObject.marketingRealtorClosingFees.ToString() }, "", "", "", separator) }));
             results.Add(MultipleColumns(ProFormaObject.cashFlow, separator + "Cash Flow" + separator, "$", "", separator));
             // IRR is stored as a fraction and printed as a percentage. For example, 0.085 prints
             // as 8.5%.
@@ -327,8 +320,8 @@ namespace WelsaTra
             results.Add(MultipleColumns(ProFormaObject.incomeTax, separator + "Income Tax" + separator, "$", "", separator));
             // The single-value tax rows use the same padding as Sell, so they line up with the
             // final period column.
-            results.Add(string.Join(separator, new List<string>() { "", "Capital Gains Tax", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.capitalGainsTax[0].ToString() }, "", "", "", separator) }));
-            results.Add(string.Join(separator, new List<string>() { "", "Depreciation Recapture", AddSeperatorAndFormatString(years.Count - 2, new[] { "$" + ProFormaObject.depreciationRecapture[0].ToString() }, "", "", "", separator) }));
+            results.Add(string.Join(separator, new List<string>() { "", "Capital Gains Tax", AddSeparatorAndFormatString(periods.Count - 2, new[] { "$" + ProFormaObject.capitalGainsTax[0].ToString() }, "", "", "", separator) }));
+            results.Add(string.Join(separator, new List<string>() { "", "Depreciation Recapture", AddSeparatorAndFormatString(periods.Count - 2, new[] { "$" + ProFormaObject.depreciationRecapture[0].ToString() }, "", "", "", separator) }));
             results.Add(MultipleColumns(ProFormaObject.afterTaxCashFlow, separator + "After - Tax Cash Flow(ATCF)" + separator, "$", "", separator));
             results.Add(string.Join(separator, new List<string>() { "", "After - Tax IRR", (ProFormaObject.afterTaxIRR * 100).ToString() + "%" }));
             return results;

@@ -461,7 +461,7 @@ namespace WelsaTra
             return string.Join(joiner, output);
         }
 
-        public static string AddSeperatorAndFormatString<T>(
+        public static string AddSeparatorAndFormatString<T>(
             int length, T[] values, string title = "",
             string prefix = "", string suffix = "",
             string joiner = "\t")
@@ -671,7 +671,7 @@ namespace WelsaTra
         }
         #endregion
 
-        #region Rhino.Geometry.Point3d
+        #region Grasshopper DataTree branches
         protected double[] BranchAsArray(Grasshopper.Kernel.Data.GH_Structure<Grasshopper.Kernel.Types.GH_Number> tree, int branchIndex)
         {
             // branchIndex is a position in Paths, not a path value, and must lie in [0,

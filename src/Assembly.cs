@@ -146,7 +146,7 @@ namespace WelsaTra {
 
             GH_PersistentParam<GH_String> materialInput = Params.Input[1] as GH_PersistentParam<GH_String>;
 
-            var dummyData = new List<string> {
+            var sampleMaterials = new List<string> {
                 "Galvanized Metal Roof labor",
                 "Galvanized Metal Roof materials",
                 "Insulation, Walls and Roof, batt and blown"
@@ -157,9 +157,9 @@ namespace WelsaTra {
                 materialInput.PersistentData.ClearData();
 
                 var path = new Grasshopper.Kernel.Data.GH_Path(0);
-                for (int i = 0; i < dummyData.Count; i++) {
-                    materialInput.PersistentData.Append(new GH_String(dummyData[i]));
-                    materialInput.AddVolatileData(path, i, new GH_String(dummyData[i]));
+                for (int i = 0; i < sampleMaterials.Count; i++) {
+                    materialInput.PersistentData.Append(new GH_String(sampleMaterials[i]));
+                    materialInput.AddVolatileData(path, i, new GH_String(sampleMaterials[i]));
                 }
             }
 

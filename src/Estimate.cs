@@ -71,7 +71,7 @@ namespace WelsaTra{
                 Dictionary<string, double> areaCosts = ParseCostInputs(areaCostsRaw);
                 Dictionary<string, double> unitCosts = ParseCostInputs(unitCostsRaw);
 
-                DataTree<double> costEstimates = EstimateConstructioNCost(guids, areaCosts, unitCosts);
+                DataTree<double> costEstimates = EstimateConstructionCost(guids, areaCosts, unitCosts);
                 // The limit is checked against the sum of every value in the estimate tree. When
                 // the limit is reached, no estimate is output at all.
                 double squareFootage = ProFormaBase.SumDataTreeValues(costEstimates);
@@ -87,7 +87,7 @@ namespace WelsaTra{
 
         }
 
-        private DataTree<double> EstimateConstructioNCost(GH_Structure<IGH_Goo> guids, Dictionary<string, double> areaCosts, Dictionary<string, double> unitCosts)
+        private DataTree<double> EstimateConstructionCost(GH_Structure<IGH_Goo> guids, Dictionary<string, double> areaCosts, Dictionary<string, double> unitCosts)
         {
             DataTree<double> costEst = new DataTree<double>();
             for (int i = 0; i < guids.PathCount; i++)
@@ -98,13 +98,13 @@ namespace WelsaTra{
                 double sum = 0;
                 for (int j = 0; j < branch.Count; j++)
                 {
-                    var guidString = new Guid();
-                    GH_Convert.ToGUID_Primary(branch[j], ref guidString);
+                    var guid = new Guid();
+                    GH_Convert.ToGUID_Primary(branch[j], ref guid);
                     RhinoObject obj = null;
                     // Find returns null for an unknown id, and the "is" test is false for null. A
                     // missing object is reported and skipped, and its branch total stays partial.
-                    if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(guidString) is RhinoObject){
-                        obj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(guidString);
+                    if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(guid) is RhinoObject){
+                        obj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(guid);
                     }
                     else{
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Guid(s) not found.");
@@ -128,26 +128,22 @@ namespace WelsaTra{
                         double measurement = 0;
                         // Geometry of any type other than those tested here leaves measurement at
                         // 0, so the object adds nothing to the total.
-                        if (obj.Geometry as Extrusion is Extrusion)
+                        if (obj.Geometry is Extrusion extrusion)
                         {
-                            var lengthExt = obj.Geometry as Extrusion;
-                            var ext = lengthExt.ToBrep();
+                            var ext = extrusion.ToBrep();
                             measurement = ext.GetArea();
                         }
-                        else if (obj.Geometry as Brep is Brep)
+                        else if (obj.Geometry is Brep brep)
                         {
-                            var brep = obj.Geometry as Brep;
                             measurement = brep.GetArea();
                         }
-                        else if (obj.Geometry as Surface is Surface)
+                        else if (obj.Geometry is Surface surface)
                         {
-                            var surface = obj.Geometry as Surface;
-                            var brep = surface.ToBrep();
-                            measurement = brep.GetArea();
+                            var surfaceBrep = surface.ToBrep();
+                            measurement = surfaceBrep.GetArea();
                         }
-                        else if (obj.Geometry as Mesh is Mesh)
+                        else if (obj.Geometry is Mesh mesh)
                         {
-                            var mesh= obj.Geometry as Mesh;
                             AreaMassProperties amp = AreaMassProperties.Compute(mesh);
                             measurement = amp.Area;
                         }

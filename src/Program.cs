@@ -110,20 +110,16 @@ namespace WelsaTra
 			double _area = 0;
 			if (rhobj.Geometry is Rhino.Geometry.Extrusion extrusion)
 			{
-				Rhino.Geometry.Extrusion extrusion2 = rhobj.Geometry as Rhino.Geometry.Extrusion;
-				Rhino.Geometry.Brep brep2 = extrusion2.ToBrep();
-				return CalcBrepBottomArea(brep2);
+				return CalcBrepBottomArea(extrusion.ToBrep());
 
 			}
 			else if (rhobj.Geometry is Rhino.Geometry.Brep brep)
 			{
-				Rhino.Geometry.Brep brep2 = rhobj.Geometry as Rhino.Geometry.Brep;
-				return CalcBrepBottomArea(brep2);
+				return CalcBrepBottomArea(brep);
 
 			}
-			else if (rhobj.Geometry is Rhino.Geometry.Mesh mesh)
+			else if (rhobj.Geometry is Rhino.Geometry.Mesh)
 			{
-				Rhino.Geometry.Mesh mesh2 = rhobj.Geometry as Rhino.Geometry.Mesh;
 				return _area;
 			}
 			else
@@ -143,14 +139,13 @@ namespace WelsaTra
 			// as one face, not as one of its pieces.
 			brep.MergeCoplanarFaces(RhinoDoc.ActiveDoc.ModelAbsoluteTolerance, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians);
 			var _ang = double.PositiveInfinity;
-			var _baseSrf = default(Rhino.Geometry.Surface);
 			var _baseArea = 0.0;
 			foreach (var _face in brep.Faces)
 			{
 				if (!_face.IsPlanar())
 					continue;
 				var _mp = Rhino.Geometry.AreaMassProperties.Compute(_face);
-				var _faceValues = _face.ClosestPoint(_mp.Centroid, out double working_U, out double working_V);
+				_face.ClosestPoint(_mp.Centroid, out double working_U, out double working_V);
 				var _faceNormal = _face.NormalAt(working_U, working_V);
 				// For example, a floor facing (0,0,-1) gives 0, a wall gives π/2 and a roof gives
 				// π, so the floor is chosen.
@@ -158,14 +153,10 @@ namespace WelsaTra
 				// Equal angles are not skipped, so on a tie the later face in order wins.
 				if (_faceAngle > _ang)
 					continue;
-				_baseSrf = _face;
 				_baseArea = _mp.Area;
 				_ang = _faceAngle;
 			}
-			if (_baseSrf == null)
-				return _baseArea;
-			else
-				return _baseArea;
+			return _baseArea;
 
 		}
 

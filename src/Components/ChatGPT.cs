@@ -14,7 +14,6 @@ public class ChatGPT : GH_Component
     protected override System.Drawing.Bitmap Icon => Resource.ChatGPT;
     public ChatGPT() : base("ChatGPT", "CGPT", "Chat GPT Connection", "WelsaTra", "Real Estate") { }
     public override System.Guid ComponentGuid => new("BB1770FC-72EC-4532-B4BA-07FC8E1DE2AF");
-    private OpenAiApiClient client = null;
     private const string _apiKey = "";
     protected override void AppendAdditionalComponentMenuItems(ToolStripDropDown menu)
     {

@@ -1,12 +1,5 @@
-using System.Drawing;
-using System.Reflection;
-using System.Windows.Forms;
 namespace WelsaTra
 {
-    using System.Reflection;
-    using System.ComponentModel;
-    using System.Diagnostics;
-
     /// <summary>
     /// The debugger steps over this type because it is marked as non-user code.
     /// </summary>
